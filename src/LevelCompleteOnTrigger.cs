@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class LevelCompleteOnTrigger : MonoBehaviour
+{
+    public float waitForLC;
+    /// <summary>
+    /// Ends the level waitForLC seconds after the Player enters. Each entry schedules another call.
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        if(other.gameObject.tag == "Player")
+        {
+            Invoke("Level_Completed", waitForLC);
+        }
+    }
+
+    public void Level_Completed()
+    {
+        GameManager.instance.FadeScreen();
+        GameManager.instance.LevelComplete();
+    }
+}
