@@ -1,0 +1,6 @@
+public enum Mission
+{
+    Mission1,
+    Mission2,
+    Mission3
+}
