@@ -44,6 +44,7 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
+        _audiosrc = GetComponent<AudioSource>();
         pnWait2.SetActive(true);
         FadeScreen();
         // Resets any timeScale of 0 left by a previous pause, game over or level complete, since
@@ -83,8 +84,9 @@ public class GameManager : MonoBehaviour
     public void ShowMsnBriefing()
     {
         gameMsgs.text = string.Empty;
-        // Shows whatever lastMSg holds and overwrites the text assigned just before.
+        // Shows lastMSg in the briefing panel, hidden again 7 s later.
         gameMsgs.text = lastMSg;
+        msnPanel.gameObject.SetActive(true);
         StartCoroutine(HideMsnBrfLate());
     }
 
@@ -203,7 +205,7 @@ public class GameManager : MonoBehaviour
 
     public void KilledPerson()
     {
-        gameMsgs.text = "Oh no.. You hit a person";
+        lastMSg = "Oh no.. You hit a person";
         ShowMsnBriefing();
     }
 
