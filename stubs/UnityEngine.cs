@@ -14,7 +14,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameTime = 1 / 64f;
+        const float FrameTime = 1 / 64f;
         public static Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         public static string Scene;
         internal static List<GameObject> objects = new List<GameObject>();

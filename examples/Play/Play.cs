@@ -94,7 +94,6 @@ public static class Play
         canvas.gameObject.AddComponent<AudioSource>();
         canvas.btnClick = Clip("btnClick");
         var levels = Add<LevelSelection>("LevelSelection", canvas.transform);
-        levels.dailLevelSelection = levels.gameObject;
         levels.Levels = new Button[40];
         for (int i = 0; i < levels.Levels.Length; i++)
         {
@@ -122,7 +121,6 @@ public static class Play
         game.gameObject.AddComponent<AudioSource>();
         game.horn = Clip("horn");
         game.siren = Clip("siren");
-        game.btnSound = Clip("btnSound");
         game.dailGamePlay = Obj("dailGamePlay");
         game.levelNoText = Add<Text>("levelNoText", game.dailGamePlay.transform);
         game.m_text = Add<Text>("m_text", game.dailGamePlay.transform);
