@@ -35,7 +35,7 @@ public class JobTests
         var log = new StringWriter();
         var console = System.Console.Out;
         System.Console.SetOut(log);
-        GameObject.Find(obj).SendMessage(method, method == "OnTriggerEnter" ? GameObject.FindGameObjectWithTag("Player").GetComponent<Collider>() : value);
+        Play.Send(GameObject.Find(obj), method, value);
         System.Console.SetOut(console);
         return log.ToString();
     }

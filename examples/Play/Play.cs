@@ -25,17 +25,22 @@ public static class Play
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
                 continue;
+            var target = words.Length < 2 ? null : GameObject.Find(words[0]);
             if (words[0] == "wait")
                 Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
             else if (words[0] == "look")
                 Look();
-            else if (words.Length < 2 || !GameObject.Find(words[0]))
+            else if (!target)
                 Console.WriteLine("no such object or command: " + line);
-            else if (words[1] == "OnTriggerEnter")
-                GameObject.Find(words[0]).SendMessage(words[1], GameObject.FindGameObjectWithTag("Player").GetComponent<Collider>());
             else
-                GameObject.Find(words[0]).SendMessage(words[1], words.ElementAtOrDefault(2));
+                Send(target, words[1], words.ElementAtOrDefault(2));
         }
+    }
+
+    /// <summary>A tap sends the method with its value; OnTriggerEnter is the Player walking in, with its collider.</summary>
+    public static void Send(GameObject target, string method, object value)
+    {
+        target.SendMessage(method, method == "OnTriggerEnter" ? GameObject.FindGameObjectWithTag("Player").GetComponent<Collider>() : value);
     }
 
     static void Look()
