@@ -35,10 +35,10 @@ public class Preferences : MonoBehaviour
 
     void Load()
     {
-        // Missing keys read as 0, which overrides the field defaults of 1.
-        _sound = PlayerPrefs.GetInt("_sound");
-        _Level = PlayerPrefs.GetInt("_Level");
-        _LevelUnlock = PlayerPrefs.GetInt("_LevelUnlock");
+        // Missing keys read as the defaults: 1, and 0 for the score.
+        _sound = PlayerPrefs.GetInt("_sound", 1);
+        _Level = PlayerPrefs.GetInt("_Level", 1);
+        _LevelUnlock = PlayerPrefs.GetInt("_LevelUnlock", 1);
         _score = PlayerPrefs.GetInt("_score");
     }
 
@@ -53,7 +53,7 @@ public class Preferences : MonoBehaviour
     public void Reset()
     {
         // Wipes every PlayerPrefs key, including the per-level unlock keys, then reloads the
-        // zeros.
+        // defaults.
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();
         Load();

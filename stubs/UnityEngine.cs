@@ -378,7 +378,7 @@ namespace UnityEngine
 
         static void Write(Dictionary<string, int> prefs) => File.WriteAllLines(FileName, prefs.Select(p => p.Key + "=" + p.Value));
 
-        public static int GetInt(string key) => Read().TryGetValue(key, out var value) ? value : 0;
+        public static int GetInt(string key, int defaultValue = 0) => Read().TryGetValue(key, out var value) ? value : defaultValue;
 
         public static void SetInt(string key, int value)
         {

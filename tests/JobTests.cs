@@ -267,7 +267,7 @@ public class JobTests
         Log("GameManager", "NextBtn");
         Engine.Frame(0);
         Assert.Equal(4, Preferences.Instance.Level);
-        Assert.Equal(1, Preferences.Instance.UnlockLevel);
+        Assert.Equal(2, Preferences.Instance.UnlockLevel);
         Assert.Equal("Loading", Engine.Scene);
     }
 
@@ -359,7 +359,7 @@ public class JobTests
         var next = (Preferences)System.Activator.CreateInstance(typeof(Preferences), true);
         Assert.Equal(new[] { 1, 7, 3, 12 }, new[] { next.Sound, next.Level, next.UnlockLevel, next.Score });
         next.Reset();
-        Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new[] { next.Sound, next.Level, next.UnlockLevel, next.Score, PlayerPrefs.GetInt("level9") });
+        Assert.Equal(new[] { 1, 1, 1, 0, 0 }, new[] { next.Sound, next.Level, next.UnlockLevel, next.Score, PlayerPrefs.GetInt("level9") });
     }
 
     [Fact]
