@@ -4,7 +4,8 @@ public class LevelCompleteOnTrigger : MonoBehaviour
 {
     public float waitForLC;
     /// <summary>
-    /// Ends the level waitForLC seconds after the Player enters. Each entry schedules another call.
+    /// Ends the level waitForLC seconds after the Player enters. Each entry schedules another call,
+    /// which does nothing once the level is complete or the game over.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
@@ -16,6 +17,8 @@ public class LevelCompleteOnTrigger : MonoBehaviour
 
     public void Level_Completed()
     {
+        if (PlayerHealth.instance.isOver)
+            return;
         GameManager.instance.FadeScreen();
         GameManager.instance.LevelComplete();
     }
