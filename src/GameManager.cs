@@ -166,10 +166,9 @@ public class GameManager : MonoBehaviour
 
     public void LevelComplete()
     {
-        int i = Preferences.Instance.Level + 1;
         // Unlocks the following level as soon as this one is finished, even if the player returns
         // to the menu instead of pressing Next.
-        PlayerPrefs.SetInt("level" + i, 1);
+        PlayerPrefs.SetInt("level" + (Preferences.Instance.Level + 1), 1);
 
         ADManager._instance.showBanner();
         ADManager._instance.showInsert();
